@@ -144,6 +144,7 @@ public class GameTests {
 	public void LeavingLoadsTheScenesAndAnotherGameWorksAsTheFirst ()
 	{
 		Play (ToGame);
+		Assert.Equal ("GamePlay | Rum | glass 0.00", Screen ("PickWine 2", "wait 2"));
 		Assert.Equal ("GamePlay | What will you add? | glass 0.00", Screen ("ReplayGame", "wait 0.1"));
 		Assert.Equal ("GamePlay | Rum | glass 0.00", Screen ("PickWine 2", "wait 2"));
 		Assert.Equal ("StartGame", Screen ("key Escape"));
@@ -185,6 +186,7 @@ public class GameTests {
 		Play ("PickWine 2", "wait 2", "ChamTuu", "wait 4", "NgungChamTuu", "wait 1.5", "ShakingWine", "wait 2");
 		string over = Play ("DrinkWine", "wait 2");
 		Assert.DoesNotContain ("Interstitial ad shows", over);
+		Assert.Contains ("Gameover", over.Split ('\n'));
 		Assert.Contains ("Score ", over.Trim ().Split ('\n').Last ());
 	}
 }
