@@ -137,14 +137,20 @@ namespace UnityEngine {
 			return (degrees % 360 + 360) % 360;
 		}
 
+		static Vector3 Rotate (double x, double y, float degrees)
+		{
+			double a = degrees * Math.PI / 180;
+			return new Vector3 ((float)(x * Math.Cos (a) - y * Math.Sin (a)), (float)(x * Math.Sin (a) + y * Math.Cos (a)), 0);
+		}
+
 		public Vector3 position {
 			get {
 				if (parent == null) {
 					return localPosition;
 				}
 				Vector3 p = parent.position, s = parent.Scale;
-				double a = parent.Turn * Math.PI / 180, x = localPosition.x * s.x, y = localPosition.y * s.y;
-				return new Vector3 (p.x + (float)(x * Math.Cos (a) - y * Math.Sin (a)), p.y + (float)(x * Math.Sin (a) + y * Math.Cos (a)), 0);
+				Vector3 r = Rotate (localPosition.x * s.x, localPosition.y * s.y, parent.Turn);
+				return new Vector3 (p.x + r.x, p.y + r.y, 0);
 			}
 			set {
 				if (parent == null) {
@@ -152,8 +158,8 @@ namespace UnityEngine {
 					return;
 				}
 				Vector3 p = parent.position, s = parent.Scale;
-				double a = -parent.Turn * Math.PI / 180, x = value.x - p.x, y = value.y - p.y;
-				localPosition = new Vector3 ((float)(x * Math.Cos (a) - y * Math.Sin (a)) / s.x, (float)(x * Math.Sin (a) + y * Math.Cos (a)) / s.y, 0);
+				Vector3 r = Rotate (value.x - p.x, value.y - p.y, -parent.Turn);
+				localPosition = new Vector3 (r.x / s.x, r.y / s.y, 0);
 			}
 		}
 
