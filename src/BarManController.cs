@@ -302,7 +302,9 @@ public class BarManController : MonoBehaviour {
 						yield return null;
 				}
 				
-				WineController.Instance.Ask ();
+				if (!_rot) {
+						WineController.Instance.Ask ();
+				}
 		}
 		
 		public void NgungChamTuu ()
@@ -341,7 +343,7 @@ public class BarManController : MonoBehaviour {
 		}
 		public void ShakeWine ()
 		{
-				if (!_holdWine) {
+				if (!_holdWine && _molWine < 3) {
 						WineController.Instance.MustSelect();
 				}
 				
@@ -377,7 +379,8 @@ public class BarManController : MonoBehaviour {
 		
 		public void DrinkWine ()
 		{
-				if (!_holdWine) {
+				// A shake always returns the bottle, so only a glass not yet poured asks for one.
+				if (!_holdWine && _molWine < 3) {
 						WineController.Instance.MustSelect();
 				}
 				// Drinking requires a prior shake; _drank then blocks further shakes and picks.

@@ -134,7 +134,9 @@ public class GameTests {
 	{
 		Pour (4);
 		Assert.DoesNotContain ("Score", Screen ("DrinkWine", "wait 2"));
-		string score = Screen ("ShakingWine", "wait 2", "DrinkWine", "wait 2").Split (" | ").Last ();
+		string over = Screen ("ShakingWine", "wait 2", "DrinkWine", "wait 2");
+		Assert.DoesNotContain ("Please select the drink first", over);
+		string score = over.Split (" | ").Last ();
 		Assert.StartsWith ("Score ", score);
 		Assert.InRange (int.Parse (score.Substring (6)), 201, 500);
 		Assert.DoesNotContain ("TakeWine", Play ("PickWine 5", "wait 2"));
