@@ -12,7 +12,7 @@ public class StartGame : MonoBehaviour {
 		private Animator myAnim;
 		private bool _isReady;
 		private InterstitialAdControl interAdControl;
-		private bool isLoadedBackToMenu;
+		private bool isLoadedPlayGame;
 
 		public GameObject imgFrame,imgTapToStart;
 		public Sprite spTapToStart,spFrame,spEnFrame;
@@ -44,14 +44,14 @@ public class StartGame : MonoBehaviour {
 		
 		public void HandleAdLoaded(object sender, AdListenerEventAgr args){
 			if (args.param == "play_game") {
-				isLoadedBackToMenu = true;
+				isLoadedPlayGame = true;
 			}
 		}
 
 		public void HandleAdError(object sender, AdListenerEventAgr args) {
 			// Moves on after an error only if an ad had already loaded; otherwise ZoomIn has
 			// already loaded the level.
-			if (args.param == "play_game" && isLoadedBackToMenu) {
+			if (args.param == "play_game" && isLoadedPlayGame) {
 					bannerAdControl.hideBanner();
 					Application.LoadLevel("GamePlay");	
 			}
@@ -127,7 +127,7 @@ public class StartGame : MonoBehaviour {
 				}
 				
 					// With an ad loaded, the scene change waits for its dismissed or error event.
-					if(isLoadedBackToMenu){
+					if(isLoadedPlayGame){
 							interAdControl.showAds("play_game");
 						} else {
 							bannerAdControl.hideBanner();
