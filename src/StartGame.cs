@@ -122,7 +122,7 @@ public class StartGame : MonoBehaviour {
 				while(size > 2)
 				{
 						size -= Time.deltaTime;
-						Camera.main.GetComponent<Camera>().orthographicSize = size;
+						Camera.main.orthographicSize = size;
 						yield return null;
 				}
 				
